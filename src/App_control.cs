@@ -50,7 +50,7 @@ public class App_control : MonoBehaviour {
 				break;
 			case (int)triggers_modes.off:
 				triggers_mode = (int)triggers_modes.discrete;
-				GlobalMessenger.BroadcastMsg("set_triggers_state", false);
+				GlobalMessenger.BroadcastMsg("set_triggers_state", true);
 				GlobalMessenger.BroadcastMsg("set_icons_state", false);
 				break;
 		}
