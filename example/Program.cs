@@ -32,6 +32,7 @@ static class Program
 		cycle.skybox_17_24 = new Material { name = "skybox evening" };
 
 		Host.Frame();
+		Console.WriteLine("screen " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " fullscreen" : " windowed") + ", quality " + QualitySettings.GetQualityLevel());
 		Input.SetKey(KeyCode.P, true);
 		for (int second = 1; second <= 8; second++)
 		{

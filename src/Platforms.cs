@@ -1,5 +1,6 @@
 /*
- * At start this activates every object in Mobile, whatever platform is running.
+ * At start this activates the objects listed for the running platform: Mobile on a mobile platform,
+ * else Webgl on WebGL, else Standalone.
  */
 using UnityEngine;
 
@@ -15,9 +16,15 @@ public class Platforms : MonoBehaviour
     {
 
 
-		if(Mobile!=null)
+		GameObject[] for_platform = Standalone;
+		if(Application.isMobilePlatform)
+			for_platform = Mobile;
+		else if(Application.platform == RuntimePlatform.WebGLPlayer)
+			for_platform = Webgl;
+
+		if(for_platform!=null)
 		{
-			foreach(GameObject go in Mobile)
+			foreach(GameObject go in for_platform)
 			{
 				go.SetActive(true);
 			}

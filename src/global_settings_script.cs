@@ -1,6 +1,8 @@
 /*
  * At start this clears the messenger's stored root objects so they are gathered again, hides the
- * first-move object and turns fog on. While any key is held, it destroys that object once, and the
+ * first-move object, turns fog on, and applies the launch arguments (program, fullscreen 0/1,
+ * resolution index, quality) with Screen.SetResolution and QualitySettings.SetQualityLevel when
+ * parse_arguments accepts them. While any key is held, it destroys that object once, and the
  * P or keypad plus and M or keypad minus keys move time_of_day, which wraps within 0 to 24.
  */
 using UnityEngine;
@@ -24,6 +26,14 @@ public class global_settings_script : MonoBehaviour
 		
 		
 		RenderSettings.fog =true;
+
+		bool fs = false;
+		int x = 0, y = 0, qual = 0;
+		if (parse_arguments(System.Environment.GetCommandLineArgs(), ref fs, ref x, ref y, ref qual))
+		{
+			Screen.SetResolution(x, y, fs);
+			QualitySettings.SetQualityLevel(qual);
+		}
     }
 
     /// <summary>
