@@ -68,7 +68,7 @@ class sprite_anim : MonoBehaviour {
 		while (true) {
 
 			// Incrément frame
-			index += 2;
+			index ++;
 			if (index >= nb_frames)
 				index = 0;
 

@@ -93,9 +93,10 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
-			// As the engine's serializer does, a script's public events and curves are never null.
+			// As the engine's serializer does, a script's public fields of serializable classes are
+			// never null.
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if (f.GetValue(c) == null && (typeof(Events.UnityEvent).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(AnimationCurve)))
+				if (f.GetValue(c) == null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
 					f.SetValue(c, Activator.CreateInstance(f.FieldType));
 			Attach(c);
 			if (activeInHierarchy) c.Wake();
