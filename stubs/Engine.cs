@@ -18,7 +18,7 @@ namespace UnityEngine
 				if (!b.started && b.isActiveAndEnabled) { b.started = true; b.Call("Start"); }
 			Physics.DeliverTriggers();
 			Run(Live(), "Update");
-			foreach (MonoBehaviour b in Live()) if (b.isActiveAndEnabled || b.coroutines.Count > 0) b.ResumeCoroutines();
+			foreach (MonoBehaviour b in Live()) b.ResumeCoroutines();
 			Run(Live(), "LateUpdate");
 			GUI.BeginFrame();
 			Run(Live(), "OnGUI");

@@ -28,7 +28,6 @@ namespace UnityEngine
 				localScale = value == null ? s : Vector3.Scale(s, new Vector3(1f / value.lossyScale.x, 1f / value.lossyScale.y, 1f / value.lossyScale.z));
 			}
 		}
-		public int childCount { get { return children.Count; } }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 position

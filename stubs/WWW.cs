@@ -8,18 +8,14 @@ namespace UnityEngine
 	{
 		static HttpClient client = new HttpClient();
 		Task<byte[]> download;
-		public string url;
-
 		public WWW(string url)
 		{
-			this.url = url;
 			download = client.GetByteArrayAsync(url);
 		}
 
 		public bool isDone { get { return download.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public byte[] bytes { get { return download.IsCompletedSuccessfully ? download.Result : new byte[0]; } }
-		public string error { get { return download.IsFaulted ? download.Exception.InnerException.Message : null; } }
 
 		// Takes the width and height from a PNG's header; other data leaves the texture as it is.
 		public void LoadImageIntoTexture(Texture2D texture)

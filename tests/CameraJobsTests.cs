@@ -3,15 +3,6 @@ using Xunit;
 
 public class CameraJobsTests
 {
-	static GameObject MainCamera(Vector3 position)
-	{
-		GameObject cam = new GameObject("cam");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		cam.transform.position = position;
-		return cam;
-	}
-
 	static Recorder Listener()
 	{
 		Recorder player = Scene.Add<Recorder>("player");
@@ -23,7 +14,7 @@ public class CameraJobsTests
 	public void J14_cutaway_turns_and_moves_its_plane_undoes_a_cut_through_the_camera_and_eases_the_materials()
 	{
 		Scene.New();
-		MainCamera(new Vector3(5f, 0f, 0f));
+		Scene.MainCamera(new Vector3(5f, 0f, 0f));
 		Recorder player = Listener();
 		GameObject plane = new GameObject("plan");
 		plane.transform.rotation = Quaternion.Euler(0f, 0f, -90f);
@@ -123,7 +114,7 @@ public class CameraJobsTests
 	public void J17_a_tag_outside_the_map_turns_off_one_inside_faces_and_zooms_toward_the_camera()
 	{
 		Scene.New();
-		MainCamera(new Vector3(1f, 0f, -10f));
+		Scene.MainCamera(new Vector3(1f, 0f, -10f));
 		GameObject tags = new GameObject("tags"), inside = new GameObject("inside"), outside = new GameObject("outside");
 		inside.transform.parent = outside.transform.parent = tags.transform;
 		inside.transform.localPosition = new Vector3(1f, 0f, 1f);
@@ -176,7 +167,7 @@ public class CameraJobsTests
 	{
 		Scene.New();
 		baisse_la_tete head = Scene.Add<baisse_la_tete>("player");
-		GameObject cam = MainCamera(new Vector3(0f, 1.7f, 0f));
+		GameObject cam = Scene.MainCamera(new Vector3(0f, 1.7f, 0f));
 		cam.transform.parent = head.transform;
 		GameObject ceiling = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		ceiling.transform.position = new Vector3(0f, 0.85f, 0f);
@@ -191,7 +182,7 @@ public class CameraJobsTests
 	public void J21_walking_into_a_zone_eases_the_field_of_view_and_tells_the_walk_speed_then_restores_them()
 	{
 		Scene.New();
-		GameObject cam = MainCamera(Vector3.zero);
+		GameObject cam = Scene.MainCamera(Vector3.zero);
 		cam.AddComponent<cam_FOV_interpolator>();
 		Recorder walker = Scene.Add<Recorder>("walker");
 		GameObject zone = GameObject.CreatePrimitive(PrimitiveType.Cube);

@@ -28,9 +28,7 @@ public class MotionJobsTests
 	static Spline_path Path(bool withUser)
 	{
 		Scene.New();
-		GameObject cam = new GameObject("cam");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		Scene.MainCamera(Vector3.zero);
 		GameObject ground = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		ground.transform.localScale = new Vector3(100f, 1f, 100f);
 		ground.transform.position = new Vector3(0f, -0.5f, 0f);

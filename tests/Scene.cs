@@ -19,6 +19,15 @@ static class Scene
 
 	public static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
 
+	public static GameObject MainCamera(Vector3 position)
+	{
+		GameObject cam = new GameObject("cam");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.transform.position = position;
+		return cam;
+	}
+
 	public static void Frames(int count, float deltaTime = 1f / 60f)
 	{
 		for (int i = 0; i < count; i++) Host.Frame(deltaTime);
@@ -54,5 +63,4 @@ public class Recorder : MonoBehaviour
 	void identify_asker(GameObject go) { Note("identify_asker", go.name); }
 	void disable_item() { Note("disable_item", ""); }
 	void enable_item() { Note("enable_item", ""); }
-	void close_children() { Note("close_children", ""); }
 }

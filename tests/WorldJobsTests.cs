@@ -121,9 +121,7 @@ public class WorldJobsTests
 	public void J23_children_renderer_and_collider_hide_beyond_fade_end_and_show_nearer()
 	{
 		Scene.New();
-		GameObject cam = new GameObject("cam");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		GameObject cam = Scene.MainCamera(Vector3.zero);
 		GameObject house = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		too_far_to_display far = house.AddComponent<too_far_to_display>();
 		GameObject door = new GameObject("door");
@@ -146,9 +144,7 @@ public class WorldJobsTests
 	public void J31_probe_follows_the_camera_mirrored_and_renders_each_frame()
 	{
 		Scene.New();
-		GameObject cam = new GameObject("cam");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		GameObject cam = Scene.MainCamera(Vector3.zero);
 		cam.transform.position = new Vector3(1f, 2f, 3f);
 		GameObject probe = new GameObject("probe", typeof(ReflectionProbe), typeof(refl_prob));
 		Scene.Frames(3);
