@@ -36,7 +36,7 @@ namespace UnityEngine
 			return Clone(original, go => { go.transform.position = position; go.transform.rotation = rotation; });
 		}
 
-		internal static Object Clone(Object original, Action<GameObject> beforeAwake)
+		static Object Clone(Object original, Action<GameObject> beforeAwake)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>();
@@ -254,7 +254,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					object v = f.GetValue(this);
-					if (v is Array a && !(v is string))
+					if (v is Array a)
 					{
 						a = (Array)a.Clone();
 						for (int i = 0; i < a.Length; i++)
