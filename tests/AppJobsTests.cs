@@ -11,6 +11,14 @@ public class AppJobsTests
 		return go.AddComponent<App_control>();
 	}
 
+	static btn Menu(string name)
+	{
+		btn b = Scene.Add<btn>(name);
+		b.gameObject.AddComponent<Animator>();
+		b.delay = 0f;
+		return b;
+	}
+
 	[Fact]
 	public void J1_messages_wait_for_app_control_then_reach_every_root_but_seagulls_and_destroyed()
 	{
@@ -69,12 +77,7 @@ public class AppJobsTests
 		App();
 		GameObject cam = new GameObject("cam");
 		cam.AddComponent<Mouse_look>();
-		btn menu = Scene.Add<btn>("menu"), help = Scene.Add<btn>("help");
-		foreach (btn b in new[] { menu, help })
-		{
-			b.gameObject.AddComponent<Animator>();
-			b.delay = 0f;
-		}
+		btn menu = Menu("menu"), help = Menu("help");
 		Host.Frame();
 		menu.BTN_clicked();
 		help.BTN_clicked();
@@ -139,13 +142,8 @@ public class AppJobsTests
 		Assert.Equal(new[] { "show_btn", "hide_btn" }, anim.triggers);
 		Assert.Equal(new[] { "freeze_player:True", "freeze_player:False" }, player.got.FindAll(m => m.StartsWith("freeze")));
 
-		btn top = Scene.Add<btn>("top"), sub = Scene.Add<btn>("sub");
+		btn top = Menu("top"), sub = Menu("sub");
 		sub.transform.parent = top.transform;
-		foreach (btn b in new[] { top, sub })
-		{
-			b.gameObject.AddComponent<Animator>();
-			b.delay = 0f;
-		}
 		Host.Frame();
 		top.BTN_clicked();
 		sub.BTN_clicked();
