@@ -11,6 +11,13 @@ public class AppJobsTests
 		return go.AddComponent<App_control>();
 	}
 
+	static Text FadingText(App_control app)
+	{
+		Text text = app.gameObject.AddComponent<Text>();
+		app.gameObject.AddComponent<timed_fading_text>().txt = text;
+		return text;
+	}
+
 	static btn Menu(string name)
 	{
 		btn b = Scene.Add<btn>(name);
@@ -53,8 +60,7 @@ public class AppJobsTests
 	{
 		Scene.New();
 		App_control app = App();
-		Text text = app.gameObject.AddComponent<Text>();
-		app.gameObject.AddComponent<timed_fading_text>().txt = text;
+		Text text = FadingText(app);
 		GameObject cam = new GameObject("cam");
 		scene_interaction_script look = cam.AddComponent<scene_interaction_script>();
 		Host.Frame();
@@ -157,8 +163,7 @@ public class AppJobsTests
 	{
 		Scene.New();
 		App_control app = App();
-		Text text = app.gameObject.AddComponent<Text>();
-		app.gameObject.AddComponent<timed_fading_text>().txt = text;
+		Text text = FadingText(app);
 		Host.Frame();
 		GlobalMessenger.BroadcastMsg("show_fading_text", "bonjour");
 		Assert.Equal(("bonjour", 1f), (text.text, text.color.a));
