@@ -28,7 +28,7 @@ public class global_settings_script : MonoBehaviour
 		RenderSettings.fog =true;
 
 		bool fs = false;
-		int x = 0, y = 0, qual = 0;
+		int x = 0, y = 0, qual = QualitySettings.GetQualityLevel();
 		if (parse_arguments(System.Environment.GetCommandLineArgs(), ref fs, ref x, ref y, ref qual))
 		{
 			Screen.SetResolution(x, y, fs);
@@ -109,9 +109,10 @@ public class global_settings_script : MonoBehaviour
         }
 
         // qualite
-        if ((qual >= 0) && (qual <= 5))
+        int qual_value = int.Parse(args[3]);
+        if ((qual_value >= 0) && (qual_value <= 5))
         {
-            qual = int.Parse(args[3]);
+            qual = qual_value;
         }
 
 

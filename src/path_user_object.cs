@@ -1,6 +1,6 @@
 /*
- * Ties a GameObject to a path position, a point index and a height, with fields that store
- * intermediate curve terms.
+ * Ties a GameObject to a path position, a point index, a height and a direction, with fields
+ * that store intermediate curve terms.
  */
 using UnityEngine;
 
@@ -12,6 +12,7 @@ public class path_user_object
 	public int previous_current_point;
 	public Vector3 curve_tangent_and_speed_compensator;
 	public float path_user_height;
+	public bool go_fwd = true;
 	// curves declarations stackcalc optimisation
 	public Vector3 b;
 	public float u,uu,uuu;

@@ -45,7 +45,6 @@ public class Spline_path : MonoBehaviour
     public bool constant_speed;
 
     private float moving_step;
-    bool go_fwd = true;
 
     public int nb_handles
     {
@@ -149,7 +148,7 @@ public class Spline_path : MonoBehaviour
             return;
         
         moving_clone.previous_current_point = current_point;
-        if (go_fwd)
+        if (moving_clone.go_fwd)
             next_idx = (current_point + 2) % (handles.Count - 1);
         else
             next_idx = (current_point + 1) % (handles.Count - 1);
@@ -284,26 +283,26 @@ public class Spline_path : MonoBehaviour
             if (!moving_clone.GO)
                 return;
 
-            // If not looped spline (linear), detect ends and toggle local direction member variable
+            // If not looped spline (linear), detect ends and toggle the clone's direction
             if (!spline_loop)
             {
                 if (pingpong)
                 {
-                    if ((moving_clone.pos_on_path) >= 1f && go_fwd)
-                        go_fwd = false;
-                    if ((moving_clone.pos_on_path) <= moving_step && !go_fwd)
-                        go_fwd = true;
+                    if ((moving_clone.pos_on_path) >= 1f && moving_clone.go_fwd)
+                        moving_clone.go_fwd = false;
+                    if ((moving_clone.pos_on_path) <= moving_step && !moving_clone.go_fwd)
+                        moving_clone.go_fwd = true;
                 }
                 else
                 {
-                    go_fwd = true;
+                    moving_clone.go_fwd = true;
                     if (moving_clone.pos_on_path >= 1f)
                         moving_clone.pos_on_path = 0f;
                 }
             }
-            else // If looped spline, force local direction variable to forward
+            else // If looped spline, force the clone's direction to forward
             {
-                go_fwd = true;
+                moving_clone.go_fwd = true;
                 if ((moving_clone.pos_on_path) >= 1f)
                     (moving_clone.pos_on_path) = 0f;
             }
@@ -332,7 +331,7 @@ public class Spline_path : MonoBehaviour
             if (follow_spline_tangent)
             {
                 Vector3 v;
-                v = go_fwd ? moving_clone.curve_tangent_and_speed_compensator :
+                v = moving_clone.go_fwd ? moving_clone.curve_tangent_and_speed_compensator :
                              -moving_clone.curve_tangent_and_speed_compensator;
                 if (moving_clone_always_vertical)
                     v.y = 0;
@@ -348,7 +347,7 @@ public class Spline_path : MonoBehaviour
                 moving_step = moving_speed * Time.deltaTime;
 
             // Go to next step
-            if (go_fwd)
+            if (moving_clone.go_fwd)
                 moving_clone.pos_on_path += moving_step;
             else
                 moving_clone.pos_on_path -= moving_step;

@@ -92,11 +92,16 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
-			// As the engine's serializer does, a script's public fields of serializable classes are
-			// never null.
+			// As the engine's serializer does, a script's public strings, arrays, lists and fields of
+			// serializable classes are never null.
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if (f.GetValue(c) == null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+			{
+				if (f.GetValue(c) != null) continue;
+				if (f.FieldType == typeof(string)) f.SetValue(c, "");
+				else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
 					f.SetValue(c, Activator.CreateInstance(f.FieldType));
+			}
 			Attach(c);
 			if (activeInHierarchy) c.Wake();
 			return c;
@@ -152,18 +157,28 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			bool received = false;
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed)
-					received |= c.Call(methodName, value, true);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
+		// Calls the method on this object's scripts, disabled ones too; an inactive object gets nothing.
+		bool Deliver(string methodName, object value)
+		{
+			bool received = false;
+			if (activeInHierarchy)
+				foreach (Component c in components.ToArray())
+					if (c is MonoBehaviour && !c.destroyed)
+						received |= c.Call(methodName, value, true);
+			return received;
 		}
 
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
+			bool received = false;
 			foreach (GameObject go in Hierarchy())
-				if (!go.destroyed) go.SendMessage(methodName, parameter, options);
+				if (!go.destroyed) received |= go.Deliver(methodName, parameter);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 

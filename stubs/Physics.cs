@@ -107,7 +107,7 @@ namespace UnityEngine
 		}
 
 		// Sends OnTriggerEnter and OnTriggerExit to both objects when a collider starts or stops
-		// overlapping a trigger.
+		// overlapping a trigger, and one of the two objects has a Rigidbody.
 		internal static void DeliverTriggers()
 		{
 			List<Collider> all = Colliders();
@@ -115,7 +115,8 @@ namespace UnityEngine
 			foreach (Collider trigger in all)
 				if (trigger.isTrigger)
 					foreach (Collider other in all)
-						if (other.gameObject != trigger.gameObject && Overlap(trigger.bounds, other.bounds)) now.Add((trigger, other));
+						if (other.gameObject != trigger.gameObject && (trigger.GetComponent<Rigidbody>() || other.GetComponent<Rigidbody>())
+							&& Overlap(trigger.bounds, other.bounds)) now.Add((trigger, other));
 			foreach ((Collider trigger, Collider other) in now)
 				if (!touching.Contains((trigger, other))) Send("OnTriggerEnter", trigger, other);
 			foreach ((Collider trigger, Collider other) in touching)

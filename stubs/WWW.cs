@@ -1,6 +1,8 @@
 // Plain stand-in for the Unity engine (not Unity's code): WWW downloads its url for real.
+using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
+using StbImageSharp;
 
 namespace UnityEngine
 {
@@ -17,13 +19,13 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return !isDone; } }
 		public byte[] bytes { get { return download.IsCompletedSuccessfully ? download.Result : new byte[0]; } }
 
-		// Takes the width and height from a PNG's header; other data leaves the texture as it is.
+		// Takes the width and height from the PNG or JPG image; data that is not a valid image gives
+		// the 8 by 8 question mark.
 		public void LoadImageIntoTexture(Texture2D texture)
 		{
-			byte[] b = bytes;
-			if (b.Length < 24 || b[1] != 'P' || b[2] != 'N' || b[3] != 'G') return;
-			texture.width = b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19];
-			texture.height = b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23];
+			ImageInfo? info = ImageInfo.FromStream(new MemoryStream(bytes));
+			texture.width = info.HasValue ? info.Value.Width : 8;
+			texture.height = info.HasValue ? info.Value.Height : 8;
 		}
 	}
 }

@@ -27,14 +27,16 @@ public class AppJobsTests
 	}
 
 	[Fact]
-	public void J1_messages_wait_for_app_control_then_reach_every_root_but_seagulls_and_destroyed()
+	public void J1_messages_wait_for_app_control_then_reach_the_active_objects_of_every_root_but_seagulls_and_destroyed()
 	{
 		Scene.New();
 		App();
-		Recorder root = Scene.Add<Recorder>("root"), hidden = Scene.Add<Recorder>("hidden");
+		Recorder root = Scene.Add<Recorder>("root"), hidden = Scene.Add<Recorder>("hidden"), inactive = Scene.Add<Recorder>("inactive");
 		Recorder child = Scene.Add<Recorder>("child"), gull = Scene.Add<Recorder>("gull"), editor = Scene.Add<Recorder>("editor");
 		Recorder gone = Scene.Add<Recorder>("gone");
 		child.transform.parent = root.transform;
+		inactive.transform.parent = root.transform;
+		inactive.gameObject.SetActive(false);
 		hidden.gameObject.SetActive(false);
 		gull.tag = "Seagull";
 		editor.tag = "EditorOnly";
@@ -46,10 +48,13 @@ public class AppJobsTests
 		string[] replayed = { "set_fly_mode:True", "set_fly_mode:False" };
 		Assert.Equal(replayed, root.got);
 		Assert.Equal(replayed, child.got);
-		Assert.Equal(replayed, hidden.got);
+		Assert.Empty(hidden.got);
+		Assert.Empty(inactive.got);
 		Object.DestroyImmediate(gone.gameObject);
+		hidden.gameObject.SetActive(true);
 		GlobalMessenger.BroadcastMsg("set_icons_state", true);
 		Assert.Equal("set_icons_state:True", child.got[2]);
+		Assert.Equal(new[] { "set_icons_state:True" }, hidden.got);
 		Assert.Empty(gull.got);
 		Assert.Empty(editor.got);
 		Assert.DoesNotContain(Debug.messages, m => m.StartsWith("Error"));

@@ -179,7 +179,7 @@ public class CameraJobsTests
 	}
 
 	[Fact]
-	public void J21_walking_into_a_zone_eases_the_field_of_view_and_tells_the_walk_speed_then_restores_them()
+	public void J21_walking_into_a_zone_eases_the_field_of_view_and_tells_the_walk_speed_then_restores_them_and_the_floor_sends_nothing()
 	{
 		Scene.New();
 		GameObject cam = Scene.MainCamera(Vector3.zero);
@@ -192,7 +192,11 @@ public class CameraJobsTests
 		changer.CamFovChangerObject = cam;
 		changer.WalkerObject = walker.gameObject;
 		changer.FOV = 40f;
+		GameObject floor = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		floor.transform.localScale = new Vector3(50f, 1f, 50f);
+		floor.transform.position = new Vector3(0f, -5f, 0f);
 		GameObject body = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		body.AddComponent<Rigidbody>();
 		body.transform.position = new Vector3(20f, 0f, 0f);
 		Host.Frame();
 

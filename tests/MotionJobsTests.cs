@@ -65,18 +65,30 @@ public class MotionJobsTests
 	}
 
 	[Fact]
-	public void J24_pingpong_turns_back_at_the_end_and_a_cube_is_made_when_no_path_user_is_given()
+	public void J24_pingpong_clones_turn_back_each_at_its_own_ends_and_a_cube_is_made_when_no_path_user_is_given()
 	{
 		Spline_path path = Path(false);
 		path.pingpong = true;
+		path.nb_clones_to_spawn = 2;
 		path.moving_speed = 0.5f;
 		Host.Frame();
 		Assert.Equal("Cube", path.path_user[0].name);
-		path_user_object clone = path.moving_clones_list[0];
-		clone.pos_on_path = 0.99f;
-		Scene.Frames(3);
-		Assert.True(clone.pos_on_path < 1f);
-		Assert.False(Scene.Field<bool>(path, "go_fwd"));
+		path_user_object[] clones = path.moving_clones_list.ToArray();
+		clones[0].pos_on_path = 0.99f;
+		clones[1].pos_on_path = 0.5f;
+		int turns = 0;
+		for (int i = 0; i < 400; i++)
+		{
+			bool[] before = { clones[0].go_fwd, clones[1].go_fwd };
+			Host.Frame();
+			for (int c = 0; c < 2; c++)
+				if (clones[c].go_fwd != before[c])
+				{
+					turns++;
+					Assert.True(clones[c].pos_on_path < 0.02f || clones[c].pos_on_path > 0.98f);
+				}
+		}
+		Assert.True(turns >= 4);
 	}
 
 	[Fact]
@@ -217,5 +229,9 @@ public class MotionJobsTests
 		twinker.set_state(1);
 		twinker.disable();
 		Assert.Equal(new[] { "identify_asker:twinker", "disable_item:", "enable_item:", "disable_item:" }, item.got);
+		Assert.Empty(Debug.messages);
+		Object.DestroyImmediate(item.gameObject);
+		twinker.disable();
+		Assert.Single(Debug.messages);
 	}
 }

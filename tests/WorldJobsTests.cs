@@ -18,10 +18,11 @@ public class WorldJobsTests
 	}
 
 	[Fact]
-	public void J11_launch_arguments_apply_and_an_index_out_of_range_changes_nothing()
+	public void J11_launch_arguments_apply_an_index_out_of_range_changes_nothing_and_a_quality_out_of_range_keeps_the_level()
 	{
 		Assert.Contains("screen 1280x1024 windowed, quality 2", Start("0 3 2"));
 		Assert.Contains("screen 1024x768 windowed, quality 0", Start("0 7 2"));
+		Assert.Contains("screen 800x600 windowed, quality 0", Start("0 1 9"));
 	}
 
 	[Fact]
