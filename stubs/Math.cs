@@ -264,6 +264,18 @@ namespace UnityEngine
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 		public Vector3 min { get { return center - size / 2f; } }
 		public Vector3 max { get { return center + size / 2f; } }
+
+		// The smallest box around the points.
+		internal static Bounds Around(Vector3[] points)
+		{
+			Vector3 min = points[0], max = points[0];
+			foreach (Vector3 p in points)
+			{
+				min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
+				max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
+			}
+			return new Bounds((min + max) / 2f, max - min);
+		}
 	}
 
 	public struct Rect

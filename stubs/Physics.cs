@@ -17,15 +17,10 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
+				Vector3[] corners = new Vector3[8];
 				for (int i = 0; i < 8; i++)
-				{
-					Vector3 corner = Center + Vector3.Scale(Size, new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f));
-					Vector3 p = transform.TransformPoint(corner);
-					min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
-					max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
-				}
-				return new Bounds((min + max) / 2f, max - min);
+					corners[i] = transform.TransformPoint(Center + Vector3.Scale(Size, new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)));
+				return Bounds.Around(corners);
 			}
 		}
 	}

@@ -48,17 +48,7 @@ namespace UnityEngine
 			set { vertices_ = (Vector3[])value.Clone(); RecalculateBounds(); }
 		}
 		public void RecalculateNormals() { }
-		public void RecalculateBounds()
-		{
-			if (vertices_.Length == 0) { bounds = new Bounds(); return; }
-			Vector3 min = vertices_[0], max = vertices_[0];
-			foreach (Vector3 v in vertices_)
-			{
-				min = new Vector3(Mathf.Min(min.x, v.x), Mathf.Min(min.y, v.y), Mathf.Min(min.z, v.z));
-				max = new Vector3(Mathf.Max(max.x, v.x), Mathf.Max(max.y, v.y), Mathf.Max(max.z, v.z));
-			}
-			bounds = new Bounds((min + max) / 2f, max - min);
-		}
+		public void RecalculateBounds() { bounds = vertices_.Length == 0 ? new Bounds() : Bounds.Around(vertices_); }
 	}
 
 	public enum LightShadows { None, Hard, Soft }
