@@ -11,6 +11,7 @@ public class change_mat_when_inside : MonoBehaviour {
 	public float ColorChangeSpeed=1f;
 		
 	void Start () {
+		target_color = ColorWhenOut;
 	}
 	
 	void say_we_are_inside(bool inside) {

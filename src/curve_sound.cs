@@ -86,6 +86,8 @@ public class curve_sound : MonoBehaviour
 	{
 		if(GetComponent<AudioSource>()==null)
 		{
+			// Nothing to place without a sound: Update stays off.
+			enabled=false;
 			return;		
 		}
 		

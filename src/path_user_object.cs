@@ -1,5 +1,5 @@
 /*
- * Ties a GameObject to a path position, a point index, a height and a direction, with fields
+ * Ties a GameObject to a path position, a point index, a height, a direction and a step, with fields
  * that store intermediate curve terms.
  */
 using UnityEngine;
@@ -13,6 +13,7 @@ public class path_user_object
 	public Vector3 curve_tangent_and_speed_compensator;
 	public float path_user_height;
 	public bool go_fwd = true;
+	public float moving_step;
 	// curves declarations stackcalc optimisation
 	public Vector3 b;
 	public float u,uu,uuu;

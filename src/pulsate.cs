@@ -14,7 +14,7 @@ public class pulsate : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		this.transform.localScale = initial_scale + Vector3.one * (1f + Mathf.Sin(Time.realtimeSinceStartup / (0.5f / pulse_per_seconds))) * pulsate_factor;
+		this.transform.localScale = initial_scale + Vector3.one * (1f + Mathf.Sin(Time.realtimeSinceStartup / (0.5f / Mathf.PI / pulse_per_seconds))) * pulsate_factor;
 	
 	}
 }

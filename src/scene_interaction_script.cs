@@ -95,8 +95,9 @@ public class scene_interaction_script : MonoBehaviour
 
 /// <summary>
 /// Prefers the url when it is non-empty: it waits for the download, then points hit_trigger_content
-/// at the shared loaded_texture. Otherwise it uses the object's own content texture, and if that is
-/// also absent the not_found texture set before the call stays.
+/// at the shared loaded_texture, or keeps not_found when the download fails. Otherwise it uses the
+/// object's own content texture, and if that is also absent the not_found texture set before the
+/// call stays.
 /// </summary>
 IEnumerator grab_content_texture(GameObject hit_GO)
 {
@@ -104,7 +105,7 @@ IEnumerator grab_content_texture(GameObject hit_GO)
 	if (trigger.url != string.Empty) {
 		www = new WWW (trigger.url);
 		yield return www;
-		if (www != null) {
+		if (string.IsNullOrEmpty(www.error)) {
 			hit_trigger_content = null;
 			hit_trigger_content = loaded_texture;
 			www.LoadImageIntoTexture (loaded_texture);
@@ -146,7 +147,7 @@ IEnumerator grab_content_texture(GameObject hit_GO)
 										
 									if (Input.GetMouseButtonDown (0)) {
 										//enable window on click
-										if (hit.collider.gameObject.GetComponent<scene_interaction_obj> ().content != null) {
+										if (hit.collider.gameObject.GetComponent<scene_interaction_obj> ().content != null || hit.collider.gameObject.GetComponent<scene_interaction_obj> ().url != string.Empty) {
 											BroadcastMessage ("allow_rain_change", false, SendMessageOptions.DontRequireReceiver);
 
 											draw_trigger_gui = true;
@@ -154,6 +155,8 @@ IEnumerator grab_content_texture(GameObject hit_GO)
 											// The placeholder is shown until the coroutine assigns
 											// the real texture.
 											hit_trigger_content = not_found;
+											// A slower download for a previous window must not overwrite this one.
+											StopAllCoroutines ();
 											StartCoroutine (grab_content_texture (hit.collider.gameObject));
 											scroll_pos = Vector2.zero;
 											content_pos = scroll_pos;
@@ -208,7 +211,7 @@ IEnumerator grab_content_texture(GameObject hit_GO)
 					previously_showed_GO_on_lookat = hit_trigger_GO_to_show;
 				}
 			} else {
-				if (hit_trigger_GO_to_show == null) {
+				if (hit_trigger_GO_to_show != previously_showed_GO_on_lookat) {
 					previously_showed_GO_on_lookat.SetActive (false);
 					previously_showed_GO_on_lookat = null;
 				}
@@ -265,10 +268,10 @@ IEnumerator grab_content_texture(GameObject hit_GO)
 
 		float scroll = Input.GetAxis("Mouse ScrollWheel")*scroll_speed;
 		scroll_pos.y -= scroll;
-		if (scroll_pos.y < 0) scroll_pos.y = 0;
 		// The upper limit is the image height minus (window height - 30). A 1000-pixel image in a
 		// 480-pixel window can scroll at most 550.
 		if (scroll_pos.y > hit_trigger_content.height-(hauteur_fenetre -30)) scroll_pos.y = hit_trigger_content.height-(hauteur_fenetre -30);
+		if (scroll_pos.y < 0) scroll_pos.y = 0;
 		
 		// Each GUI call moves content_pos by scroll_accel of the remaining gap. Going from 0
 		// toward 100 at 0.1 gives 10, then 19, and it snaps to the target once within 1 pixel.

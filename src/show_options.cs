@@ -100,7 +100,7 @@ public class show_options : MonoBehaviour {
 		if (GUI.Button(new Rect(r.x,r.y,l_btn,h_btn) , "-")) 
 			new_var = (new_var >= increment) ? new_var-increment : mini;			
 		if (GUI.Button(new Rect(r.x + (r.width - l_btn),r.y,l_btn,h_btn) , "+"))
-			new_var = (new_var < maxi) ? new_var+increment : maxi;
+			new_var = (new_var+increment < maxi) ? new_var+increment : maxi;
 			
 		return new_var;	
 	}

@@ -44,8 +44,6 @@ public class Spline_path : MonoBehaviour
     public bool pingpong;
     public bool constant_speed;
 
-    private float moving_step;
-
     public int nb_handles
     {
         get
@@ -226,7 +224,10 @@ public class Spline_path : MonoBehaviour
     {
         // Create a default cube if no prefab is specified by the user
         if (path_user.Count < 1)
+        {
             path_user.Add(GameObject.CreatePrimitive(PrimitiveType.Cube));
+            path_user[0].SetActive(false);
+        }
 
         // Is there enough room to instantiate the clone ? (if a clone is too close to another clone, create_path_user()
 	    // returns false and the caller retries at another position. After 30 failed retries in a row, creation stops)
@@ -269,8 +270,12 @@ public class Spline_path : MonoBehaviour
         {
             moving_clone = moving_clones_list[i];
 
+            // No user = Do not process clone
+            if (!moving_clone.GO)
+                continue;
+
             // Clone too far ? Hide it !
-            if ((moving_clone.GO.transform.position - main_cam.transform.position).sqrMagnitude >
+            if (sqr_max_obj_view_distance > 0 && (moving_clone.GO.transform.position - main_cam.transform.position).sqrMagnitude >
                         sqr_max_obj_view_distance)
             {
                 if (moving_clone.GO.activeSelf)
@@ -279,10 +284,6 @@ public class Spline_path : MonoBehaviour
             else if (!moving_clone.GO.activeSelf)
 	            moving_clone.GO.SetActive(true);
 
-            // No user = Do not process clone
-            if (!moving_clone.GO)
-                return;
-
             // If not looped spline (linear), detect ends and toggle the clone's direction
             if (!spline_loop)
             {
@@ -290,7 +291,7 @@ public class Spline_path : MonoBehaviour
                 {
                     if ((moving_clone.pos_on_path) >= 1f && moving_clone.go_fwd)
                         moving_clone.go_fwd = false;
-                    if ((moving_clone.pos_on_path) <= moving_step && !moving_clone.go_fwd)
+                    if ((moving_clone.pos_on_path) <= moving_clone.moving_step && !moving_clone.go_fwd)
                         moving_clone.go_fwd = true;
                 }
                 else
@@ -321,9 +322,9 @@ public class Spline_path : MonoBehaviour
 	        // Should object stick on ground ?
             if (keep_path_user_on_ground)
             {
-                Physics.Raycast(clone_final_position + Vector3.up * moving_clone.path_user_height, -Vector3.up,
-                            out ground_contact_point, 100.0f, ~(1 << 11));
-                clone_final_position.y = ground_contact_point.point.y + path_user_displacement_from_curve.y;
+                if (Physics.Raycast(clone_final_position + Vector3.up * moving_clone.path_user_height, -Vector3.up,
+                            out ground_contact_point, 100.0f, ~(1 << 11)))
+                    clone_final_position.y = ground_contact_point.point.y + path_user_displacement_from_curve.y;
             }
             moving_clone.GO.transform.position = clone_final_position;
 
@@ -342,15 +343,15 @@ public class Spline_path : MonoBehaviour
             // Compensate clone speed as function of spline approximated tangent instanteneous vector.
             // How many time until next step ? t to travel tangent module instanteneous distance at selected speed
             if (constant_speed)
-                moving_step = moving_speed * Time.deltaTime / moving_clone.curve_tangent_and_speed_compensator.magnitude;
+                moving_clone.moving_step = moving_speed * Time.deltaTime / moving_clone.curve_tangent_and_speed_compensator.magnitude;
 	        else
-                moving_step = moving_speed * Time.deltaTime;
+                moving_clone.moving_step = moving_speed * Time.deltaTime;
 
             // Go to next step
             if (moving_clone.go_fwd)
-                moving_clone.pos_on_path += moving_step;
+                moving_clone.pos_on_path += moving_clone.moving_step;
             else
-                moving_clone.pos_on_path -= moving_step;
+                moving_clone.pos_on_path -= moving_clone.moving_step;
         }
     }
 }

@@ -163,8 +163,8 @@ public class too_far_to_display : MonoBehaviour
                 if (also_set_renderer)
                 {
                     GetComponent<Renderer>().enabled = false;
-                    // Needs a Collider whenever also_set_renderer is true.
-                    GetComponent<Collider>().enabled = false;
+                    // The collider is switched too when there is one.
+                    if (GetComponent<Collider>()) GetComponent<Collider>().enabled = false;
                 }
                 foreach (GameObject t1 in gosses)
                 {
@@ -181,7 +181,7 @@ public class too_far_to_display : MonoBehaviour
                 if (also_set_renderer)
                 {
                     GetComponent<Renderer>().enabled = true;
-                    GetComponent<Collider>().enabled = true;
+                    if (GetComponent<Collider>()) GetComponent<Collider>().enabled = true;
                 }
                 foreach (GameObject t1 in gosses)
                 {

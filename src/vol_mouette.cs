@@ -64,7 +64,7 @@ public class vol_mouette : MonoBehaviour {
 
 	void Update() {
 		
-		speed = velocity.x * velocity.x + velocity.y * velocity.y + velocity.z * velocity.z;
+		speed = Mathf.Sqrt(velocity.x * velocity.x + velocity.y * velocity.y + velocity.z * velocity.z);
 		myPosition = transform.position;
 
 		// Random Origin Force 
@@ -76,7 +76,7 @@ public class vol_mouette : MonoBehaviour {
 
 
 		// Velocity
-		wantedVel = velocity + (-wantedVel * damping + randomPush + originPush) * Time.deltaTime;
+		wantedVel = velocity + (-velocity * damping + randomPush + originPush) * Time.deltaTime;
 
 		// Bank
 		diff = transform.InverseTransformDirection(wantedVel - velocity).normalized;

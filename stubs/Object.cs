@@ -391,6 +391,7 @@ namespace UnityEngine
 			MethodInfo m = Method(GetType(), methodName);
 			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value }));
 		}
+		public void StopAllCoroutines() { coroutines.Clear(); }
 
 		// Runs the coroutine to its next yield and notes what it waits for.
 		void Step(Coroutine c)

@@ -17,6 +17,8 @@ namespace UnityEngine
 
 		public bool isDone { get { return download.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
+		// Null while downloading and after a success, as the scripts read it.
+		public string error { get { return download.IsFaulted ? download.Exception.GetBaseException().Message : download.IsCanceled ? "canceled" : null; } }
 		public byte[] bytes { get { return download.IsCompletedSuccessfully ? download.Result : new byte[0]; } }
 
 		// Takes the width and height from the PNG or JPG image; data that is not a valid image gives

@@ -62,6 +62,9 @@ public class MotionJobsTests
 		GameObject.Find("cam").transform.position = new Vector3(50f, 0f, 0f);
 		Host.Frame();
 		Assert.False(clones[0].GO.activeSelf);
+		path.sqr_max_obj_view_distance = 0f;
+		Host.Frame();
+		Assert.True(clones[0].GO.activeSelf);
 	}
 
 	[Fact]
@@ -69,6 +72,7 @@ public class MotionJobsTests
 	{
 		Spline_path path = Path(false);
 		path.pingpong = true;
+		path.constant_speed = true;
 		path.nb_clones_to_spawn = 2;
 		path.moving_speed = 0.5f;
 		Host.Frame();
@@ -89,6 +93,7 @@ public class MotionJobsTests
 				}
 		}
 		Assert.True(turns >= 4);
+		Assert.Empty(Debug.messages);
 	}
 
 	[Fact]
@@ -132,6 +137,9 @@ public class MotionJobsTests
 		sound.audio_listener.transform.position = new Vector3(12f, 0f, 5f);
 		Host.Frame();
 		Assert.Equal(new Vector3(10f, 0f, 5f), fake.transform.position);
+		new GameObject("dry river").AddComponent<curve_sound>().audio_listener = sound.audio_listener;
+		Host.Frame();
+		Assert.DoesNotContain(Debug.messages, m => m.StartsWith("Error"));
 	}
 
 	[Fact]
@@ -154,7 +162,10 @@ public class MotionJobsTests
 		for (int i = 0; i < 6000; i++)
 		{
 			Host.Frame();
-			glided |= gull.animationComponent["glide"].weight == 1f;
+			// Diving glides, climbing flies.
+			float up = bird.transform.forward.y;
+			if (up < -0.21f || up > 0.01f) Assert.Equal(up < 0f, gull.animationComponent["glide"].weight == 1f);
+			glided |= up < -0.21f;
 		}
 		Assert.True(glided);
 		Assert.True((bird.transform.position - flock.transform.position).magnitude < 200f);

@@ -107,6 +107,8 @@ public class WorldJobsTests
 		tint.ColorWhenIn = Color.red;
 		tint.ColorWhenOut = Color.blue;
 		house.AddComponent<disable_when_inside>();
+		Scene.Frames(200, 0.1f);
+		Assert.Equal(Color.blue, tint.mat.color);
 		house.BroadcastMessage("say_we_are_inside", true);
 		Scene.Frames(10, 0.05f);
 		Assert.Equal(0.40f, tint.mat.color.r, 2);
@@ -119,7 +121,7 @@ public class WorldJobsTests
 	}
 
 	[Fact]
-	public void J23_children_renderer_and_collider_hide_beyond_fade_end_and_show_nearer()
+	public void J23_children_renderer_and_collider_if_any_hide_beyond_fade_end_and_show_nearer()
 	{
 		Scene.New();
 		GameObject cam = Scene.MainCamera(Vector3.zero);
@@ -127,12 +129,17 @@ public class WorldJobsTests
 		too_far_to_display far = house.AddComponent<too_far_to_display>();
 		GameObject door = new GameObject("door");
 		door.transform.parent = house.transform;
+		GameObject sign = new GameObject("sign", typeof(MeshRenderer), typeof(too_far_to_display));
+		GameObject post = new GameObject("post");
+		post.transform.parent = sign.transform;
 		cam.transform.position = new Vector3(0f, 0f, 120f);
 		Scene.Frames(2);
 		Assert.False(door.activeSelf || house.GetComponent<Renderer>().enabled || house.GetComponent<Collider>().enabled);
+		Assert.False(post.activeSelf || sign.GetComponent<Renderer>().enabled);
 		cam.transform.position = new Vector3(0f, 0f, 90f);
 		Scene.Frames(2, 1.3f);
 		Assert.True(door.activeSelf && house.GetComponent<Renderer>().enabled && house.GetComponent<Collider>().enabled);
+		Assert.True(post.activeSelf && sign.GetComponent<Renderer>().enabled);
 
 		house.SendMessage("setparam_FADE_END", 50f);
 		Assert.Equal(50f, far.fade_end);
