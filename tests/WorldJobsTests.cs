@@ -124,7 +124,7 @@ public class WorldJobsTests
 	public void J23_children_renderer_and_collider_if_any_hide_beyond_fade_end_and_show_nearer()
 	{
 		Scene.New();
-		GameObject cam = Scene.MainCamera(Vector3.zero);
+		GameObject cam = Scene.MainCamera(new Vector3(0f, 0f, 120f));
 		GameObject house = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		too_far_to_display far = house.AddComponent<too_far_to_display>();
 		GameObject door = new GameObject("door");
@@ -132,7 +132,6 @@ public class WorldJobsTests
 		GameObject sign = new GameObject("sign", typeof(MeshRenderer), typeof(too_far_to_display));
 		GameObject post = new GameObject("post");
 		post.transform.parent = sign.transform;
-		cam.transform.position = new Vector3(0f, 0f, 120f);
 		Scene.Frames(2);
 		Assert.False(door.activeSelf || house.GetComponent<Renderer>().enabled || house.GetComponent<Collider>().enabled);
 		Assert.False(post.activeSelf || sign.GetComponent<Renderer>().enabled);
@@ -152,8 +151,7 @@ public class WorldJobsTests
 	public void J31_probe_follows_the_camera_mirrored_and_renders_each_frame()
 	{
 		Scene.New();
-		GameObject cam = Scene.MainCamera(Vector3.zero);
-		cam.transform.position = new Vector3(1f, 2f, 3f);
+		Scene.MainCamera(new Vector3(1f, 2f, 3f));
 		GameObject probe = new GameObject("probe", typeof(ReflectionProbe), typeof(refl_prob));
 		Scene.Frames(3);
 		Assert.Equal(new Vector3(1f, -2f, 3f), probe.transform.position);
