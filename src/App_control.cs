@@ -54,7 +54,7 @@ public class App_control : MonoBehaviour {
 				GlobalMessenger.BroadcastMsg("set_icons_state", false);
 				break;
 		}
-		GlobalMessenger.BroadcastMsg("show_fading_text", triggers_modes_str[(int)triggers_mode]);
+		GlobalMessenger.BroadcastMsg("show_fading_text", triggers_modes_str[triggers_mode]);
 	}
 	
 	int freeze_count;

@@ -32,7 +32,7 @@ public class QuadBez
 		Vector3 prev = st;
 		for( int i=1; i<=20; ++i )
 		{
-			float t0 = i/(float)20;
+			float t0 = i/20f;
 			Vector3 pt = Interp( t0 );
 			Gizmos.DrawLine( pt, prev );
 			prev = pt;
@@ -71,7 +71,7 @@ public class CubicBez
 		Vector3 prev = st;
 		for( int i=1; i<=20; ++i )
 		{
-			float t0 = i/(float)20;
+			float t0 = i/20f;
 			Vector3 pt = Interp( t0 );
 			Gizmos.DrawLine( pt, prev );
 			prev = pt;
@@ -99,8 +99,8 @@ public class CRSpline
 		// only shape it. With 6 points, t=0.5 gives currPt 1 and u 0.5; t=1 is clamped to currPt 2
 		// and u 1.
 		int numSections = pts.Length - 3;
-		int currPt = Mathf.Min( Mathf.FloorToInt(t * (float) numSections), numSections -1 );
-		float u = t * (float)numSections - (float)currPt;
+		int currPt = Mathf.Min( Mathf.FloorToInt(t * numSections), numSections -1 );
+		float u = t * numSections - currPt;
 		
 		Vector3 a = pts[currPt];
 		Vector3 b = pts[currPt+1];
@@ -115,8 +115,8 @@ public class CRSpline
 	public Vector3 Velocity( float t )
 	{
 		int numSections = pts.Length - 3;
-		int currPt = Mathf.Min( Mathf.FloorToInt(t * (float) numSections), numSections -1 );
-		float u = t * (float)numSections - (float)currPt;
+		int currPt = Mathf.Min( Mathf.FloorToInt(t * numSections), numSections -1 );
+		float u = t * numSections - currPt;
 		
 		Vector3 a = pts[currPt];
 		Vector3 b = pts[currPt+1];
@@ -134,7 +134,7 @@ public class CRSpline
 		Vector3 prev = Interp( 0f );
 		for( int i=1; i<=20; ++i )
 		{
-			float t0 = i/(float)20;
+			float t0 = i/20f;
 			Vector3 pt = Interp( t0 );
 			Gizmos.DrawLine( pt, prev );
 			prev = pt;

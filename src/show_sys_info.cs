@@ -14,7 +14,7 @@ public class show_sys_info : MonoBehaviour {
 		"\nMem video totale : " + SystemInfo.graphicsMemorySize + " Mo" +
 		"\n-------------------------------------" +
 		"\nVersion API graph. : " + SystemInfo.graphicsDeviceVersion +
-		"\nVersion shaders : " + (float)SystemInfo.graphicsShaderLevel / 10f +
+		"\nVersion shaders : " + SystemInfo.graphicsShaderLevel / 10f +
 		"\nOmbres supportées ? : " + ((SystemInfo.supportsShadows==true) ? "OUI" : "NON") +
 		"\nNb de RenderTarget supporté ? : " + SystemInfo.supportedRenderTargetCount +
 		"\nImageEffects supporté ? : " + ((SystemInfo.supportsImageEffects == true) ? "OUI" : "NON");
