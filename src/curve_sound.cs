@@ -21,27 +21,23 @@ public class curve_sound : MonoBehaviour
 		// t is the projection of the point onto AB, scaled by AB's squared length. For A=(0,0,0),
 		// B=(10,0,0) and point (4,3,0): t=40, d2=100, coef=0.4, which gives (4,0,0) with w=9.
 		float t = Vector3.Dot( len_point, len_AB );
-		Vector4 point_det;
 		
 		if(t<=0)
 		{
-			point_det = new Vector4(A.x,A.y,A.z,len_point.sqrMagnitude);
-			return point_det;		
+			return new Vector4(A.x,A.y,A.z,len_point.sqrMagnitude);
 		}
 		
 		float d2= Vector3.Dot(len_AB,len_AB);
 		if(d2<=t)
 		{
-			point_det = new Vector4(B.x,B.y,B.z,(point-B).sqrMagnitude);
-			return point_det;			
+			return new Vector4(B.x,B.y,B.z,(point-B).sqrMagnitude);
 			
 		}
 		
 		float coef = t/d2 ;
 		Vector3 posresult =  A + coef*(len_AB) ;
 		
-		point_det= new Vector4(posresult.x,posresult.y,posresult.z,  (point -posresult).sqrMagnitude);
-		return point_det;
+		return new Vector4(posresult.x,posresult.y,posresult.z,  (point -posresult).sqrMagnitude);
 	}
 	
 	public Vector4 find_closest_point(Vector3 listener_pos)

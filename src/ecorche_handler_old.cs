@@ -64,8 +64,7 @@ public class ecorche_handler_old : MonoBehaviour {
 	Vector3 calcule_direction_ecorche() {
 		if (Input.GetMouseButton (1)) {
 			float angle = Input.GetAxis ("Mouse X") * rot_speed;
-			Quaternion new_q = rotation_ecorche * Quaternion.AngleAxis(angle , Vector3.up);
-			rotation_ecorche = new_q;
+			rotation_ecorche = rotation_ecorche * Quaternion.AngleAxis(angle , Vector3.up);
 		}
 		
 		float mouse_wheel = Input.GetAxis ("Mouse ScrollWheel");

@@ -106,7 +106,6 @@ IEnumerator grab_content_texture(GameObject hit_GO)
 		www = new WWW (trigger.url);
 		yield return www;
 		if (string.IsNullOrEmpty(www.error)) {
-			hit_trigger_content = null;
 			hit_trigger_content = loaded_texture;
 			www.LoadImageIntoTexture (loaded_texture);
 		}
