@@ -32,7 +32,7 @@ public class GUI_3D_handler : MonoBehaviour {
 	float pos_capture_timer = 0;
 
 	Vector3 tags_pos_in_world;
-	float tmp;
+	float tags_scale;
 
 	// Use this for initialization
 	void Start () {
@@ -64,8 +64,8 @@ public class GUI_3D_handler : MonoBehaviour {
 			// Adjust positioning and scaling of the tags (so that they match the scale of the miniature map)
 			map_tags.transform.parent = carte.transform;
 			map_tags.transform.localRotation = Quaternion.identity;
-			tmp = map_size / 2000f / map_scale;
-			map_tags.transform.localScale = new Vector3(tmp,tmp,tmp);
+			tags_scale = map_size / 2000f / map_scale;
+			map_tags.transform.localScale = new Vector3(tags_scale,tags_scale,tags_scale);
         }
 
 		cam_last_pos = Vector3.zero;
@@ -78,7 +78,7 @@ public class GUI_3D_handler : MonoBehaviour {
 			Vector3 playerpos = transform.position;
 			playerpos.y = 0f;
 			
-			map_tags.transform.localPosition = (tags_pos_in_world - playerpos) * tmp;
+			map_tags.transform.localPosition = (tags_pos_in_world - playerpos) * tags_scale;
             carte.transform.rotation = Quaternion.identity;
         }
 		

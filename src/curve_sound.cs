@@ -16,18 +16,18 @@ public class curve_sound : MonoBehaviour
 	// renvoie le point le plus proche et la distance au carré.
 	Vector4 find_dist_point_segment ( Vector3 point, Vector3 A, Vector3 B)
 	{
-		Vector3 len_AB = (B - A);
-		Vector3 len_point = (point - A);
+		Vector3 AB = (B - A);
+		Vector3 AP = (point - A);
 		// t is the projection of the point onto AB, scaled by AB's squared length. For A=(0,0,0),
 		// B=(10,0,0) and point (4,3,0): t=40, d2=100, coef=0.4, which gives (4,0,0) with w=9.
-		float t = Vector3.Dot( len_point, len_AB );
+		float t = Vector3.Dot( AP, AB );
 		
 		if(t<=0)
 		{
-			return new Vector4(A.x,A.y,A.z,len_point.sqrMagnitude);
+			return new Vector4(A.x,A.y,A.z,AP.sqrMagnitude);
 		}
 		
-		float d2= Vector3.Dot(len_AB,len_AB);
+		float d2= Vector3.Dot(AB,AB);
 		if(d2<=t)
 		{
 			return new Vector4(B.x,B.y,B.z,(point-B).sqrMagnitude);
@@ -35,7 +35,7 @@ public class curve_sound : MonoBehaviour
 		}
 		
 		float coef = t/d2 ;
-		Vector3 posresult =  A + coef*(len_AB) ;
+		Vector3 posresult =  A + coef*(AB) ;
 		
 		return new Vector4(posresult.x,posresult.y,posresult.z,  (point -posresult).sqrMagnitude);
 	}
@@ -43,30 +43,30 @@ public class curve_sound : MonoBehaviour
 	public Vector4 find_closest_point(Vector3 listener_pos)
 	{
 		// With no points, the result is the zero vector with w 0.
-		Vector4 tmpp=Vector4.zero;
+		Vector4 closest=Vector4.zero;
 		
 		if(points.Count>1)
 		{
-			tmpp.w= 9999999f;
+			closest.w= 9999999f;
 			
-			Vector4 tmpp2;
+			Vector4 candidate;
 			Vector3 before_point;
 			
 			before_point=points[0];
 			for(int i=1;i<points.Count;i++)
 			{
-				tmpp2 =find_dist_point_segment(listener_pos,before_point,points[i]);
+				candidate =find_dist_point_segment(listener_pos,before_point,points[i]);
 				
-				if(tmpp2.w<tmpp.w)
+				if(candidate.w<closest.w)
 				{
-					tmpp=tmpp2;
+					closest=candidate;
 				}
 				
 				before_point=points[i];
 				
 			}
 			
-			return tmpp;
+			return closest;
 			
 		}
 		if(points.Count==1)
@@ -74,7 +74,7 @@ public class curve_sound : MonoBehaviour
 			return new Vector4(points[0].x,points[0].y,points[0].z,(listener_pos-points[0]).sqrMagnitude);
 		}
 		
-		return tmpp;
+		return closest;
 	}
 	
 	

@@ -71,9 +71,9 @@ public class ecorche_handler : MonoBehaviour {
 
 		Plane cut_plane = new Plane(plan_de_coupe.transform.up, plan_de_coupe.transform.position);
 
-		bool test = cut_plane.GetSide(Camera.main.transform.position - plan_de_coupe.transform.up.normalized * 0.15f);
+		bool camera_in_front = cut_plane.GetSide(Camera.main.transform.position - plan_de_coupe.transform.up.normalized * 0.15f);
 
-		if (!test) {
+		if (!camera_in_front) {
 			plan_de_coupe.transform.position = position_initiale;
 			plan_de_coupe.transform.rotation = rotation_initiale;
 		} else {

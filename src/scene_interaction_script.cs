@@ -274,12 +274,12 @@ IEnumerator grab_content_texture(GameObject hit_GO)
 		
 		// Each GUI call moves content_pos by scroll_accel of the remaining gap. Going from 0
 		// toward 100 at 0.1 gives 10, then 19, and it snaps to the target once within 1 pixel.
-		Vector2 temp =  new Vector2(content_pos.x, Mathf.Lerp(content_pos.y , scroll_pos.y, scroll_accel));
-		if (Mathf.Abs (temp.y - scroll_pos.y) < 1.0f)
-			temp = scroll_pos;
+		Vector2 eased_pos =  new Vector2(content_pos.x, Mathf.Lerp(content_pos.y , scroll_pos.y, scroll_accel));
+		if (Mathf.Abs (eased_pos.y - scroll_pos.y) < 1.0f)
+			eased_pos = scroll_pos;
 		
 		// With the defaults the view is at (1, 21) and measures 538 by 454 (480 - 2 - 20 - 4).
-		content_pos = my_GUI_scripts.BeginScrollView(new Rect(marge, marge+hauteur_titre_fenetre,largeur_fenetre-dual_marge,hauteur_fenetre-dual_marge-hauteur_titre_fenetre-4),temp, scrollview_size, false, false);
+		content_pos = my_GUI_scripts.BeginScrollView(new Rect(marge, marge+hauteur_titre_fenetre,largeur_fenetre-dual_marge,hauteur_fenetre-dual_marge-hauteur_titre_fenetre-4),eased_pos, scrollview_size, false, false);
 
 		GUI.DrawTexture(new Rect(0,0, largeur_effective,hit_trigger_content.height),hit_trigger_content, ScaleMode.ScaleToFit);
 		my_GUI_scripts.EndScrollView();

@@ -24,8 +24,8 @@ public class show_options : MonoBehaviour {
 	
 	
 	void draw_settings() {
-		string[] it1_items = new string[]{"Off", "On"};
-		string[] it2_items = new string[]{"Gauche", "Droite"};
+		string[] off_on_items = new string[]{"Off", "On"};
+		string[] gauche_droite_items = new string[]{"Gauche", "Droite"};
 		
 		GUI.BeginGroup(new Rect(10,20,170, 60) , string.Empty, "box");
 		string fog_mode_text = (RenderSettings.fog) ? Mathf.Round(RenderSettings.fogStartDistance) + "-" + Mathf.Round(RenderSettings.fogEndDistance) + "m" : "Inactif";
@@ -43,7 +43,7 @@ public class show_options : MonoBehaviour {
 			GUI.BeginGroup(new Rect(10 , 80 , 170 , 50) , string.Empty , "box");
 			GUI.Label(new Rect(10,5,200,22) , "Position du joystick : ");
 			tmp = joy_on_left;
-			joy_on_left = GUI.SelectionGrid(new Rect(10,25,134,20) , joy_on_left , it2_items , 2);
+			joy_on_left = GUI.SelectionGrid(new Rect(10,25,134,20) , joy_on_left , gauche_droite_items , 2);
 			if (tmp != joy_on_left)
 				GlobalMessenger.BroadcastMsg("set_joy_on_left" , (joy_on_left==0)?true:false);
 			GUI.EndGroup();
@@ -58,25 +58,25 @@ public class show_options : MonoBehaviour {
 		
 		GUI.Label(new Rect(start_x,start_y,200,22) , " Reflets de l'eau");
 		tmp = mode_reflets;
-		mode_reflets = GUI.SelectionGrid(new Rect(start_x - 2f,start_y + space_line_1,134,18) , mode_reflets , it1_items, 2);
+		mode_reflets = GUI.SelectionGrid(new Rect(start_x - 2f,start_y + space_line_1,134,18) , mode_reflets , off_on_items, 2);
 		if (tmp!=mode_reflets)
 			GlobalMessenger.BroadcastMsg("set_ocean_mirror" , (mode_reflets == 0) ? false : true);
 		start_y+= space_line_2;
 		GUI.Label(new Rect(start_x,start_y, 200 , 22) , "Eblouissement du soleil");
 		tmp = mode_sun_flare;
-		mode_sun_flare = GUI.SelectionGrid(new Rect(start_x - 2f , start_y + space_line_1 , 134 , 18) , mode_sun_flare, it1_items , 2);
+		mode_sun_flare = GUI.SelectionGrid(new Rect(start_x - 2f , start_y + space_line_1 , 134 , 18) , mode_sun_flare, off_on_items , 2);
 		if (tmp != mode_sun_flare)
 			GlobalMessenger.BroadcastMsg("set_sun_flare_mode" , (mode_sun_flare==0) ? false : true);
 		start_y += space_line_2;
 		GUI.Label(new Rect(start_x,start_y,200,42) , "Anti-aliasing");
 		tmp = (QualitySettings.antiAliasing == 0) ? 0 : 1;
-		tmp = GUI.SelectionGrid(new Rect(start_x-2f,start_y + space_line_1,134,18) , tmp , it1_items , 2);
+		tmp = GUI.SelectionGrid(new Rect(start_x-2f,start_y + space_line_1,134,18) , tmp , off_on_items , 2);
 		QualitySettings.antiAliasing = (tmp==0) ? 0 : 4;
 		start_y += space_line_2;
 		
 		GUI.Label(new Rect(start_x,start_y,200,42) , "Ombres");
 		int tmp2 = (!ShadowsEnabled) ? 0 : 1;
-		tmp = GUI.SelectionGrid(new Rect(start_x-2f,start_y + space_line_1,134,18) , tmp2 , it1_items , 2);
+		tmp = GUI.SelectionGrid(new Rect(start_x-2f,start_y + space_line_1,134,18) , tmp2 , off_on_items , 2);
 		ShadowsEnabled = (tmp==0) ? false : true;
 		if (tmp!=tmp2) {
 			for(int i=0;i<LightsWithShadows.Length;i++) {
