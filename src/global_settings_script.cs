@@ -99,7 +99,7 @@ public class global_settings_script : MonoBehaviour
         }
         else
         {
-            if ((res_param < 0) || (res_param > 4))
+            if ((res_param < 0) || (res_param >= res_x_common.Length))
             {
                 return false;
             }
@@ -141,9 +141,9 @@ public class global_settings_script : MonoBehaviour
 
 			if((Input.GetKey(KeyCode.KeypadPlus))||(Input.GetKey(KeyCode.P)))
 			{
-				// 0.016666668 is 1/60 of an hour, so each frame a key is held adds one minute. For
+				// 1/60 of an hour: each frame a key is held adds one minute. For
 				// example, 23.99 becomes 24.0067, which wraps to 0.0067.
-				time_of_day+=0.016666668f;
+				time_of_day+=1f/60f;
 				if(time_of_day>=24)
 				{
 					time_of_day-=24f;
@@ -153,7 +153,7 @@ public class global_settings_script : MonoBehaviour
 
 			if((Input.GetKey(KeyCode.KeypadMinus))||(Input.GetKey(KeyCode.M)))
 			{
-				time_of_day-=0.016666668f;
+				time_of_day-=1f/60f;
 				if(time_of_day<0)
 				{
 					time_of_day+=24f;
